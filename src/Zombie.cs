@@ -1,0 +1,40 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Zombie : MonoBehaviour
+{
+   [SerializeField] GameObject zombieparts;
+   [SerializeField] GameObject zombiebody;
+   [SerializeField] Rigidbody2D[] parts;
+
+    private void Start()
+    {
+        StartCoroutine(stand());
+    }
+
+    public void enableparts(float force, Vector3 dir)
+    {
+
+        // Reports the kill before the parts appear.
+        LevelControler.LevelControler1.checkwin();
+        zombieparts.SetActive(true);
+        zombieparts.transform.position = transform.position;
+        zombieparts.transform.rotation = transform.rotation;
+
+        zombiebody.SetActive(false);
+        foreach (Rigidbody2D rb in parts)
+        {
+            Vector2 direction = rb.transform.position - dir;
+            // The impulse on each part falls off with its distance from the blast point dir.
+            rb.AddForce(direction.normalized * force / direction.magnitude, ForceMode2D.Impulse);
+        }
+    }
+
+    IEnumerator stand()
+    {
+        // Waits until end of frame so that LevelControler1, assigned in its Start, exists.
+        yield return new WaitForEndOfFrame();
+        LevelControler.LevelControler1.ZombieAlive ++;
+    }
+}
