@@ -166,7 +166,7 @@ public class Stage
         for (int i = 0; i < rockets; i++) AddZombie(i % 2 == 0 ? 6 : -6, 8);
     }
 
-    public Zombie AddZombie(float x, float y)
+    void AddZombie(float x, float y)
     {
         var zombie = Scenes.Make("Zombie", x: x, y: y);
         zombie.AddComponent<Rigidbody2D>();
@@ -175,8 +175,6 @@ public class Stage
         var parts = Scenes.Make("Parts", zombie, false, x, y);
         var limbs = new[] { Scenes.Make("Head", parts, x: x, y: y + 1), Scenes.Make("Legs", parts, x: x, y: y - 1) };
         var bodies = System.Array.ConvertAll(limbs, limb => limb.AddComponent<Rigidbody2D>());
-        var script = zombie.AddComponent<Zombie>().Set("zombieparts", parts).Set("zombiebody", body).Set("parts", bodies);
-        Zombies.Add(script);
-        return script;
+        Zombies.Add(zombie.AddComponent<Zombie>().Set("zombieparts", parts).Set("zombiebody", body).Set("parts", bodies));
     }
 }
