@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 const float frame = 0.02f;
-Scenes.Start(args.Length > 0 ? Path.GetFullPath(args[0]) + "/" : AppContext.BaseDirectory);
+Scenes.Start(args.Length > 0 ? Path.GetFullPath(args[0]) : Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory));
 EngineHost.Build = scene =>
 {
     Console.WriteLine($"Scene {scene.buildIndex} loads: {scene.name}");
@@ -47,4 +47,4 @@ Console.WriteLine("The rocket reaches the zombie");
 level.Rockets[0].SendMessage("OnTriggerEnter2D", zombie.GetComponent<Collider2D>());
 EngineHost.Frame(frame);
 Console.WriteLine(level.WinPanel.activeSelf ? "The zombie breaks apart: level cleared, the win panel shows" : "The level is not cleared");
-Console.WriteLine($"Saved progress read back: {File.ReadAllText(Application.persistentDataPath + "lopilop.sud")}");
+Console.WriteLine($"Saved progress read back: {File.ReadAllText(Path.Combine(Application.persistentDataPath, "lopilop.sud"))}");

@@ -7,7 +7,7 @@ public static class SaveSys
     public static void Save(DataClass data)
     {
         // FileMode.Create overwrites any earlier save.
-        FileStream stream = new FileStream(Application.persistentDataPath + "lopilop.sud" ,FileMode.Create);
+        FileStream stream = new FileStream(Path.Combine(Application.persistentDataPath, "lopilop.sud") ,FileMode.Create);
         StreamWriter writer = new StreamWriter(stream);
         writer.Write(JsonUtility.ToJson(data));
         // Closing the writer flushes the text and closes the stream.
@@ -15,7 +15,7 @@ public static class SaveSys
     }    
     public static DataClass Load()
     {
-        string path = Application.persistentDataPath + "lopilop.sud";
+        string path = Path.Combine(Application.persistentDataPath, "lopilop.sud");
         if (File.Exists(path))
         {
             FileStream stream = new FileStream(path, FileMode.Open);

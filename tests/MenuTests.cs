@@ -24,7 +24,7 @@ public class MenuTests : SceneTest
     public void Save_writes_both_fields_as_json_and_load_reads_them_back()
     {
         SaveSys.Save(new DataClass { current_level = 4, UnlockedByCom = 7 });
-        Assert.Equal("{\"current_level\":4,\"UnlockedByCom\":7}", File.ReadAllText(Saves + "lopilop.sud"));
+        Assert.Equal("{\"current_level\":4,\"UnlockedByCom\":7}", File.ReadAllText(Path.Combine(Saves, "lopilop.sud")));
         var data = SaveSys.Load();
         Assert.Equal((4, 7), (data.current_level, data.UnlockedByCom));
     }
@@ -35,7 +35,7 @@ public class MenuTests : SceneTest
     [InlineData("null")]
     public void A_missing_unparsable_or_null_save_gives_the_defaults(string text)
     {
-        if (text != null) File.WriteAllText(Saves + "lopilop.sud", text);
+        if (text != null) File.WriteAllText(Path.Combine(Saves, "lopilop.sud"), text);
         var data = SaveSys.Load();
         Assert.Equal((1, 30), (data.current_level, data.UnlockedByCom));
     }

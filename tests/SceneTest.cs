@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>Each test starts afresh on the stand-in, with the example's scenes and a save folder of its own.</summary>
 public abstract class SceneTest
 {
-    protected readonly string Saves = Directory.CreateTempSubdirectory("saves").FullName + "/";
+    protected readonly string Saves = Directory.CreateTempSubdirectory("saves").FullName;
 
     protected SceneTest() => Scenes.Start(Saves);
 
