@@ -29,7 +29,7 @@ public class GameUi : MonoBehaviour
     IEnumerator getrockets()
     {
         yield return new WaitForEndOfFrame();
-        Rockets = LevelControler.LevelControler1.Rockets;
+        Rockets = LevelControler.instance.Rockets;
     }
 
     public void ActivateRocket(int i)
@@ -59,7 +59,7 @@ public class GameUi : MonoBehaviour
 
     public void Restart()
     {
-        SceneManager.LoadScene(LevelControler.LevelControler1.Level);
+        SceneManager.LoadScene(LevelControler.instance.Level);
         // Time.timeScale is global and is not reset by loading a scene; pause sets it to 0.
         Time.timeScale = 1;
     }
@@ -115,7 +115,7 @@ public class GameUi : MonoBehaviour
     {
         Time.timeScale = 1;
         // Loads the next scene in build order.
-        SceneManager.LoadScene(LevelControler.LevelControler1.Level + 1);
+        SceneManager.LoadScene(LevelControler.instance.Level + 1);
     }
 
 }

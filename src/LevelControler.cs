@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 public class LevelControler : MonoBehaviour
 {
-    public static LevelControler LevelControler1;
+    public static LevelControler instance;
 
     [HideInInspector] public int Level;
     [SerializeField] GameObject WinPanel;
@@ -31,7 +31,7 @@ public class LevelControler : MonoBehaviour
         }
 
         // Assigned last in Start; other scripts wait until end of frame before reading it.
-        LevelControler1 = this;
+        instance = this;
     }
 
 

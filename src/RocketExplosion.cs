@@ -81,7 +81,7 @@ public class RocketExplosion : MonoBehaviour
             GameUi.Ui.shop();
             
 
-            LevelControler.LevelControler1.deccount();
+            LevelControler.instance.deccount();
             
             // Switches to free look before the rocket is cleared, since returning to rocket view
             // requires CamSwitch.Rocket.

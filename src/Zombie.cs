@@ -17,7 +17,7 @@ public class Zombie : MonoBehaviour
     {
 
         // Reports the kill before the parts appear.
-        LevelControler.LevelControler1.checkwin();
+        LevelControler.instance.checkwin();
         zombieparts.SetActive(true);
         zombieparts.transform.position = transform.position;
         zombieparts.transform.rotation = transform.rotation;
@@ -33,8 +33,8 @@ public class Zombie : MonoBehaviour
 
     IEnumerator stand()
     {
-        // Waits until end of frame so that LevelControler1, assigned in its Start, exists.
+        // Waits until end of frame so that LevelControler.instance, assigned in its Start, exists.
         yield return new WaitForEndOfFrame();
-        LevelControler.LevelControler1.ZombieAlive ++;
+        LevelControler.instance.ZombieAlive ++;
     }
 }
