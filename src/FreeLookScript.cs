@@ -7,7 +7,7 @@ public class FreeLookScript : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
     [SerializeField] GameObject RB;
 
     float DTime;
-    float UnitInPixel;
+    float PixelsPerUnit;
 
     Vector3 pos;
     Vector2 Delta;
@@ -16,7 +16,7 @@ public class FreeLookScript : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
     void Start()
     {
         // Pixels per world unit. For example, 1080 pixels at size 5 gives 108.
-        UnitInPixel = MainCamera.pixelHeight / (MainCamera.orthographicSize * 2);
+        PixelsPerUnit = MainCamera.pixelHeight / (MainCamera.orthographicSize * 2);
     }
 
     public void OnBeginDrag(PointerEventData data)
@@ -30,7 +30,7 @@ public class FreeLookScript : MonoBehaviour, IDragHandler, IEndDragHandler, IBeg
         
         // Offset is press minus current, so the body moves opposite the finger and the scene
         // follows the drag.
-        Delta = ( data.pressPosition - data.position) / UnitInPixel ;
+        Delta = ( data.pressPosition - data.position) / PixelsPerUnit ;
         RB.transform.position = pos + new Vector3(Delta.x, Delta.y, 0);
     }
 
