@@ -13,14 +13,14 @@ public class RocketExplosion : MonoBehaviour
     [SerializeField] int explosionSmoke;
     float explosionforce;
 
-    Vector3 PlaceHolder;
+    Vector3 SpawnPoint;
     [HideInInspector] public int unitsofrocket;
     [HideInInspector] public bool exploded;
 
     void Awake()
     {
         // Spawn point is captured once; OnEnable resets to it each time the rocket is reactivated.
-        PlaceHolder = transform.position;
+        SpawnPoint = transform.position;
     }
 
     public void init(int unit)
@@ -101,7 +101,7 @@ public class RocketExplosion : MonoBehaviour
     {
         // Re-arms the rocket so the next trigger explodes again.
         GetComponent<RocketExplosion>().exploded = false;
-        transform.position = PlaceHolder;
+        transform.position = SpawnPoint;
         transform.rotation = Quaternion.identity;
     }
 
