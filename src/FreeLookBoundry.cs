@@ -4,23 +4,23 @@ public class FreeLookBoundry : MonoBehaviour
 {
     [SerializeField] PolygonCollider2D Boundry;
     [SerializeField] Camera MainCam;
-    float YBudget;
-    float XBudget;
+    float HalfHeight;
+    float HalfWidth;
     float[] BoundryPoints = new float[4];
 
     void Start()
     {
         // Orthographic half-height and half-width in world units. For example, size 5 at 16:9
         // gives 5 by about 8.89.
-        YBudget = MainCam.orthographicSize;
-        XBudget = MainCam.orthographicSize * MainCam.aspect;
+        HalfHeight = MainCam.orthographicSize;
+        HalfWidth = MainCam.orthographicSize * MainCam.aspect;
 
         // Point 0 is read as the top-left corner and point 2 as bottom-right. The slots hold min
         // x, max x, min y, max y, each pulled inward by the view's half-extent.
-        BoundryPoints[0] = Boundry.points[0].x + XBudget;
-        BoundryPoints[1] = Boundry.points[2].x - XBudget;
-        BoundryPoints[2] = Boundry.points[2].y + YBudget;
-        BoundryPoints[3] = Boundry.points[0].y - YBudget;
+        BoundryPoints[0] = Boundry.points[0].x + HalfWidth;
+        BoundryPoints[1] = Boundry.points[2].x - HalfWidth;
+        BoundryPoints[2] = Boundry.points[2].y + HalfHeight;
+        BoundryPoints[3] = Boundry.points[0].y - HalfHeight;
 
 
     }
