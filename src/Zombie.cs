@@ -13,7 +13,7 @@ public class Zombie : MonoBehaviour
         StartCoroutine(stand());
     }
 
-    public void enableparts(float force, Vector3 dir)
+    public void enableparts(float force, Vector3 blastpoint)
     {
 
         // Reports the kill before the parts appear.
@@ -25,8 +25,8 @@ public class Zombie : MonoBehaviour
         zombiebody.SetActive(false);
         foreach (Rigidbody2D rb in parts)
         {
-            Vector2 direction = rb.transform.position - dir;
-            // The impulse on each part falls off with its distance from the blast point dir.
+            Vector2 direction = rb.transform.position - blastpoint;
+            // The impulse on each part falls off with its distance from the blast point.
             rb.AddForce(direction.normalized * force / direction.magnitude, ForceMode2D.Impulse);
         }
     }
