@@ -100,7 +100,7 @@ public class RocketExplosion : MonoBehaviour
     private void OnEnable()
     {
         // Re-arms the rocket so the next trigger explodes again.
-        GetComponent<RocketExplosion>().exploded = false;
+        exploded = false;
         transform.position = SpawnPoint;
         transform.rotation = Quaternion.identity;
     }
